@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AssetAudio : AssetBaseM {
+    public AudioClip clip;
+    public float pitch = 1f;
+}

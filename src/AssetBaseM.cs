@@ -1,0 +1,4 @@
+public class AssetBaseM : AssetMainM {
+    public int price;
+    public byte tier;
+}

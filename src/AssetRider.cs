@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AssetRider : AssetBaseM {
+    public Material mat;
+    public Sprite buttonSprite;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class AssetTrafficCar : AssetMainM {
+    public int spawnRate;
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class BuilderBody : MonoBehaviour {
+    private GameObject curBody;
+
+    public void BuildBody(AssetMainM asset) {
+        asset.gameObject.SetActive (false);
+
+        Destroy (curBody);
+        curBody = (GameObject)Instantiate (asset.gameObject);
+        curBody.transform.parent = transform;
+        curBody.transform.Reset ();
+        curBody.SetActive (true);
+
+        asset.gameObject.SetActive (true);
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class BuilderRider : MonoBehaviour {
+    private void Awake() {
+        BuilderAll buildAll = GetComponentInParent<BuilderAll> ();
+        buildAll.builderRider = this;
+    }
+
+    public void BuildRider(AssetMainM asset) {
+        AssetRider asset1 = asset as AssetRider;
+        SkinnedMeshRenderer curRider = GetComponent<SkinnedMeshRenderer> ();
+
+        curRider.material = asset1.mat;
+    }
+}

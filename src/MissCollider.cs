@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MissCollider : MonoBehaviour {
+    public NearColliders nearColliders;
+
+    private void OnTriggerEnter(Collider other) {
+        if (other.name == "TrafficCar") {
+            nearColliders.Miss();
+        }
+    }
+}
