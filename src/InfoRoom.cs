@@ -38,8 +38,8 @@ public class InfoRoom : MonoBehaviour
 	
 	public void JoinRoom()
 	{
-		// Both entry paths pass mode 0. SingleRoom differs only in which UI it hides.
-		byte mode = 0;
+		// Priced rooms are online (Mode.Multi). SingleRoom passes Mode.Single.
+		byte mode = Mode.Multi;
 		Singleton<MnRoom>.ins.SetupRoom(roomID, premiumLevel, price, mode, roomSprite.sprite2D);
 		Singleton<MnRoom>.ins.TryEnterRoom();
 		Singleton<RoomSelection>.ins.SetWaitingScreen();

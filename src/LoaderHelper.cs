@@ -1,6 +1,4 @@
 using UnityEngine;
-using PaintMe;
-using JALSAVEL;
 
 public class LoaderHelper : MonoBehaviour
 {

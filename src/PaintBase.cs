@@ -19,7 +19,7 @@ public class PaintBase : ISerializable
 
     public PaintBase(SerializationInfo info, StreamingContext context)
     {
-        JALSAVEL.GetValue.MyGetObject<Color>(info, ref diffuse, "diffuse");
+        GetValue.MyGetObject<Color>(info, ref diffuse, "diffuse");
     }
     #endregion
 

@@ -1,0 +1,6 @@
+using System;
+
+public class BroadcastException : Exception
+{
+	public BroadcastException(string msg) : base(msg) { }
+}

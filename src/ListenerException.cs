@@ -1,0 +1,6 @@
+using System;
+
+public class ListenerException : Exception
+{
+	public ListenerException(string msg) : base(msg) { }
+}

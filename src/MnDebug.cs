@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MnDebug : Singleton<MnDebug>
+{
+	public bool debugMode;
+
+	public void Log(string message)
+	{
+		if(debugMode) Debug.Log(message);
+	}
+}

@@ -1,0 +1,8 @@
+public enum ParameterType
+{
+	NonType,
+	Bool,
+	Int,
+	Float,
+	String,
+}

@@ -1,0 +1,22 @@
+// Stand-in for Unity Ads: every placement is ready and every ad is watched to the end at once.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult { Failed, Skipped, Finished }
+
+	public class ShowOptions
+	{
+		public Action<ShowResult> resultCallback;
+	}
+
+	public static class Advertisement
+	{
+		public static bool IsReady(string placementId) { return true; }
+
+		public static void Show(string placementId, ShowOptions options)
+		{
+			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
+		}
+	}
+}
