@@ -78,7 +78,7 @@ public static partial class Game
 		Button("LayoutLeft", sm.gameObject, D(() => sm.SetLayout("left")));
 		Button("LayoutRight", sm.gameObject, D(() => sm.SetLayout("right")));
 		Button("ResumeButton", sm.gameObject, D(cu, "PauseButton"));
-		Button("RestartButton", sm.gameObject, D(cu, "Reset"));
+		Button("RestartButton", sm.gameObject, D(cu, "PauseButton"), D(cu, "Reset"));
 
 		ScorePanel();
 	}

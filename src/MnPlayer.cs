@@ -34,9 +34,13 @@ public class MnPlayer : Singleton<MnPlayer>
 		profile.pPicS = Singleton<MnAssets>.ins.defaultSprite;
 	}
 	//-------------------------------------------------- 
+	/// <summary>
+	/// The garage's choices in MnAssets.assetSave are saved with the player.
+	/// </summary>
 	public void Save()
 	{
 		StPlayerPrefs.Set("PlayerSave", StSerializer.SerializeObj(playerSave));
+		Singleton<MnAssets>.ins.assetSave.Save();
 	}
 	//-------------------------------------------------- 
 	/// <summary>
