@@ -29,7 +29,7 @@ public static partial class Game
 		ts.spawnPoints = new TrafficSpawnPoint[lanes.Length];
 		for (int i = 0; i < lanes.Length; i++)
 		{
-			ts.spawnPoints[i] = Add<TrafficSpawnPoint>("TrafficSpawnPoint" + i, f, lanes[i], 0.75f, 150);
+			ts.spawnPoints[i] = Add<TrafficSpawnPoint>("TrafficSpawnPoint" + i, f, lanes[i], 0, 150);
 			Box(ts.spawnPoints[i].gameObject, 2, 2, 4, true);
 		}
 		Box(Go("RoadMaker", f, 15, 0, 50), 2, 2, 200, true).gameObject.AddComponent<RoadMaker>();

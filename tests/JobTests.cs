@@ -41,9 +41,9 @@ public class JobTests : IDisposable
 	static long Hours(double h) { return DateTime.Now.AddHours(h).ToBinary(); }
 	static double HoursTo(long t) { return (DateTime.FromBinary(t) - DateTime.Now).TotalHours; }
 
-	static void Until(string text, float max = 20)
+	static void Until(string text, float max = 20, Action each = null)
 	{
-		for (float t = 0; t < max && !Shown(text); t += 0.05f) Play("wait 0.05");
+		for (float t = 0; t < max && !Shown(text); t += 0.05f) { Play("wait 0.05"); if (each != null) each(); }
 		Assert.Contains(text, Commands.Show());
 	}
 
@@ -288,7 +288,10 @@ public class JobTests : IDisposable
 		Assert.Equal(500, Saved.money);
 		Until("HUD/TimerLabel: GO!");
 		Assert.NotNull(Race.opponent.GetComponentInChildren<BotDriver>());
-		Until("Player/PlayerStatus: LOSER", 120);
+		Play("wait 2"); // the bot's first pick, from its spawn point
+		var lanes = new System.Collections.Generic.HashSet<float>();
+		Until("Player/PlayerStatus: LOSER", 120, () => lanes.Add(Prefabs.Lanes.OrderBy(l => Math.Abs(l - Race.opponent.transform.position.x)).First()));
+		Assert.True(lanes.Count > 1, "the bot kept one lane");
 		Play("wait 6");
 		See("Opponent/OpponentName: Can", "Opponent/OpponentStatus: WINNER");
 		Assert.True(Race.opponent.transform.position.z - Race.player.transform.position.z >= Race.targetDistance);
