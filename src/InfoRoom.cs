@@ -41,8 +41,7 @@ public class InfoRoom : MonoBehaviour
 		// Priced rooms are online (Mode.Multi). SingleRoom passes Mode.Single.
 		byte mode = Mode.Multi;
 		Singleton<MnRoom>.ins.SetupRoom(roomID, premiumLevel, price, mode, roomSprite.sprite2D);
-		Singleton<MnRoom>.ins.TryEnterRoom();
-		Singleton<RoomSelection>.ins.SetWaitingScreen();
+		if(Singleton<MnRoom>.ins.TryEnterRoom()) Singleton<RoomSelection>.ins.SetWaitingScreen();
 	}
 	public void SingleRoom()
 	{

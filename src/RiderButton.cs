@@ -17,6 +17,7 @@ public class RiderButton : MonoBehaviour {
                 Singleton<MnAssets>.ins.assetSave.Save ();
                 Singleton<GarageRoot>.ins.ChangeRider (id);
                 Singleton<RidersPanel>.ins.riderButtons [id].priceObject.SetActive (false);
+                Singleton<GarageRoot>.ins.UpdateAll ();
             }
         } else {
             Singleton<GarageRoot>.ins.ChangeRider (id);

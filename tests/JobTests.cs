@@ -193,6 +193,7 @@ public class JobTests : IDisposable
 		Assert.True(Assets.bodies[1]);
 		Assert.Equal(1, Assets.lastBody);
 		Play("click WatchVideoButton", "click Rider(Clone) 1");
+		See("GarageUI/MoneyLabel: $500");
 		Assert.Equal(500, Saved.money);
 		Assert.DoesNotContain(Commands.Active(), g => g.name == "RiderPrice" && g.transform.parent == Singleton<RidersPanel>.ins.riderButtons[1].transform);
 		Assert.True(Assets.riders[1]);
@@ -213,6 +214,10 @@ public class JobTests : IDisposable
 		Start(new PlayerSave { money = 1000, premium = 1, pTime = Hours(240), dailyT = Hours(10), fRace = 5 });
 		ToRooms();
 		See("Room1/Reward: $1000", "Room1/Fee: FREE", "Room2/Reward: $4000", "Room2/Fee: Entrance Fee: $2000");
+		Play("click Room2", "wait 1");
+		See("PopupText: Not enough money!", "Room1/Fee: FREE");
+		Assert.False(Shown("Waiting/"));
+		Play("click PopupOk");
 		Play("click Room1", "wait 1");
 		See("Waiting/RoomPrice: $500", "Waiting/OpponentName: ?");
 		Play("click CancelButton", "wait 12");
