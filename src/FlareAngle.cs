@@ -21,6 +21,7 @@ public class FlareAngle : MonoBehaviour
     /// </summary>
     void Awake()
     {
+        if (!Application.isPlaying) return;
         defBright = flare.brightness;
         flare.brightness = 0f;
         lastCoroutine = StartCoroutine(SetVisible());
@@ -29,6 +30,7 @@ public class FlareAngle : MonoBehaviour
 
     void Update()
     {
+        if (!Application.isPlaying) return;
         CheckVisible();
     }
 

@@ -69,6 +69,12 @@ public class MnMainMenu : Singleton<MnMainMenu>
 	{
 		OfferTimer();
 	}
+	//-------------------------------------------------- 
+	private void OnDestroy()
+	{
+		UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+		UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+	}
 	
 	//=============================================== 
 	// SP UPDATE
@@ -155,6 +161,8 @@ public class MnMainMenu : Singleton<MnMainMenu>
 	public void SocialLogin()
 	{
         Singleton<MnDebug>.ins.Log("SocialLogin");
+		UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+		UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
 		UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
 		UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
 		SA_Singleton<UM_GameServiceManager>.instance.Connect();
@@ -252,7 +260,7 @@ public class MnMainMenu : Singleton<MnMainMenu>
 			TimeSpan remainingTime = saveTime - UnbiasedTime.Instance.Now();
 
 			Singleton<MnDebug>.ins.Log("DailyHours: " + remainingTime.Hours);
-			if(remainingTime.Hours <= 0)
+			if(remainingTime.TotalHours <= 0)
 			{
 				Singleton<MnDebug>.ins.Log("DailyReward");
 				Singleton<MnPlayer>.ins.playerSave.fRace = 20;

@@ -143,7 +143,7 @@ public class MnRace : Singleton<MnRace>
 	public void DestroyOpponent()
 	{
 		Singleton<MnDebug>.ins.Log("DestroyOpponent");
-		if(opponent)Destroy(opponent);
+		if(opponent)Destroy(opponent.gameObject);
 		// opponent then refers to the player, so later reads of opponent are never null and the
 		// gap reads zero.
 		opponent = player;

@@ -65,7 +65,7 @@ public class RacingBody : MonoBehaviour {
 	}
 
 	void GearBox () {
-		if ( curGear < gearPassSpeeds.Length && velocity.z >= gearPassSpeeds[curGear] ) {
+		if ( curGear < gearPassSpeeds.Length - 1 && velocity.z >= gearPassSpeeds[curGear] ) {
 			curGear++;
 			gearTime = gearPassTime;
 			effectsAudio.GearSound ();

@@ -18,7 +18,7 @@ public class SyncRT_P : SyncApproch_P {
 			float rLerpRate = Mathf.Clamp01(Time.deltaTime / approachTime);
 			timeLeft -= Time.deltaTime;
 
-			rigidbody.MovePosition(rigidbody.position + deltaPos * rLerpRate);
+			GetComponent<Rigidbody>().MovePosition(GetComponent<Rigidbody>().position + deltaPos * rLerpRate);
 		}
 	}
 	public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
@@ -26,7 +26,7 @@ public class SyncRT_P : SyncApproch_P {
 		if(stream.isWriting)
 		{
 			//なめらかに動くように、移動量を考えておく
-			deltaPos = rigidbody.position + rigidbody.velocity * deltaTime;
+			deltaPos = GetComponent<Rigidbody>().position + GetComponent<Rigidbody>().velocity * deltaTime;
 
 			// Sends the position predicted one send interval ahead. For example, 5 m/s with a 0.1
 			// s interval gives 0.5 m ahead.
@@ -38,7 +38,7 @@ public class SyncRT_P : SyncApproch_P {
 			stream.Serialize(ref deltaPos);
 
 			//現在から指定座標までの移動量を算出
-			deltaPos -= rigidbody.position;
+			deltaPos -= GetComponent<Rigidbody>().position;
 
 			//補間時間
 			timeLeft = approachTime;

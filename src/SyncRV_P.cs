@@ -18,22 +18,22 @@ public class SyncRV_P : SyncApproch_P {
 	{
 		// Kinematic bodies ignore velocity, so the correction waits. timeLeft is reset only by
 		// received data.
-		if(!rigidbody.isKinematic && (timeLeft >= 0))
+		if(!GetComponent<Rigidbody>().isKinematic && (timeLeft >= 0))
 		{
 			float rLerpRate = Mathf.Clamp01(Time.deltaTime / approachTime);
 			timeLeft -= Time.deltaTime;
 
-			rigidbody.velocity += deltaVel * rLerpRate;
+			GetComponent<Rigidbody>().velocity += deltaVel * rLerpRate;
 			
-			rigidbody.angularVelocity +=  deltaAngVel * rLerpRate;
+			GetComponent<Rigidbody>().angularVelocity +=  deltaAngVel * rLerpRate;
 		}
 	}
 	public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
 	{
 		if(stream.isWriting)
 		{
-			deltaVel = rigidbody.velocity + deltaVel * deltaTime;
-			deltaAngVel = rigidbody.angularVelocity + deltaAngVel * deltaTime;
+			deltaVel = GetComponent<Rigidbody>().velocity + deltaVel * deltaTime;
+			deltaAngVel = GetComponent<Rigidbody>().angularVelocity + deltaAngVel * deltaTime;
 			stream.Serialize(ref deltaVel);
 			stream.Serialize(ref deltaAngVel);
 		}
@@ -42,10 +42,10 @@ public class SyncRV_P : SyncApproch_P {
 			stream.Serialize(ref deltaVel);
 			// Stored as the difference from local velocity. Approach adds it back in fractions
 			// over approachTime.
-			deltaVel -= rigidbody.velocity;
+			deltaVel -= GetComponent<Rigidbody>().velocity;
 			
 			stream.Serialize(ref deltaAngVel);
-			deltaAngVel -= rigidbody.angularVelocity;
+			deltaAngVel -= GetComponent<Rigidbody>().angularVelocity;
 
 			timeLeft = approachTime;
 		}
@@ -55,13 +55,13 @@ public class SyncRV_P : SyncApproch_P {
 		// Finite difference. For example, a velocity change of 0.2 over 0.02 s gives an
 		// acceleration of 10.
 		float inverseDeltaTime = 1f / Time.deltaTime;
-		deltaVel = rigidbody.velocity - lastVel;
+		deltaVel = GetComponent<Rigidbody>().velocity - lastVel;
 		deltaVel *= inverseDeltaTime;
-		deltaAngVel = rigidbody.angularVelocity - lastAngVel;
+		deltaAngVel = GetComponent<Rigidbody>().angularVelocity - lastAngVel;
 		deltaAngVel *= inverseDeltaTime;
 		
 		// Kept for the next call's difference.
-		lastVel = rigidbody.velocity;
-		lastAngVel = rigidbody.angularVelocity;
+		lastVel = GetComponent<Rigidbody>().velocity;
+		lastAngVel = GetComponent<Rigidbody>().angularVelocity;
 	}
 }

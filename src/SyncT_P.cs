@@ -4,6 +4,11 @@ public class SyncT_P : SyncLerp_P {
 
 	Vector3 pos;
 	Quaternion rot;
+	void Awake()
+	{
+		// Until the first update arrives, the copy holds its own pose.
+		pos = transform.localPosition; rot = transform.localRotation;
+	}
 	void Update()
 	{
 		// Exponential smoothing. With lerpRatio 10 at 60 fps, each frame closes about 17% of the

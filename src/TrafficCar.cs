@@ -68,6 +68,8 @@ public class TrafficCar : MonoBehaviour {
     private void Drive() { 
         if (colF.colCount > 0) {
             velocity.z = Mathf.Lerp(velocity.z, minSpeed, Time.deltaTime);
+        } else {
+            velocity.z = Mathf.Lerp(velocity.z, defSpeed, Time.deltaTime);
         }
 
         localVelocity += transform.forward * velocity.z * 0.5f;
@@ -107,6 +109,6 @@ public class TrafficCar : MonoBehaviour {
     public void OnGamePause(object value) {
         bool isPaused = (bool)value;
         enabled = !isPaused;
-        rigidbody.isKinematic = isPaused;
+        rigid.isKinematic = isPaused;
     }
 }

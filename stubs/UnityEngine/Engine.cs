@@ -591,6 +591,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int targetFrameRate;
+		public static bool isPlaying { get { return true; } }
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; } = "";
 
