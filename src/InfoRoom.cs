@@ -45,7 +45,7 @@ public class InfoRoom : MonoBehaviour
 	}
 	public void SingleRoom()
 	{
-		byte mode = 0;
+		byte mode = Mode.Single;
 		Singleton<MnRoom>.ins.SetupRoom(roomID, premiumLevel, price, mode, roomSprite.sprite2D);
 		Singleton<MnRoom>.ins.TryEnterRoom();
 		Singleton<RoomSelection>.ins.rooms.SetActive(false);

@@ -8,7 +8,7 @@ public class MenuBuilder : MonoBehaviour {
 	}
 	
 	public void BuildMenuMotor () {
-		builderAll.BuildMotor (255);
-		builderAll.BuildRider (255);
+		builderAll.BuildMotor (byte.MaxValue);
+		builderAll.BuildRider (byte.MaxValue);
 	}
 }

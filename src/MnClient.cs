@@ -54,7 +54,7 @@ public class MnClient : SingletonP<MnClient>
 	[PunRPC]
 	private void ReadyCall()
 	{
-		if(Singleton<MnRoom>.ins.raceMode == 2)
+		if(Singleton<MnRoom>.ins.raceMode == Mode.Multi)
 		{
 			Singleton<MnDebug>.ins.Log("ReadyCall");
 			readyCount++;

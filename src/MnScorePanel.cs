@@ -133,7 +133,7 @@ public class MnScorePanel : Singleton<MnScorePanel> {
 	}
 
 	public void AgainButton () {
-		if ( Singleton<MnRoom>.ins.raceMode == 0 ) {
+		if ( Singleton<MnRoom>.ins.raceMode == Mode.Single ) {
 			panel.SetActive(false);
 			GameObject room = (GameObject)Instantiate (roomSelectionRoot);
 			room.SetActive (true);

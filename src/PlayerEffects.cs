@@ -26,7 +26,7 @@ public class PlayerEffects : MonoBehaviour {
             racingCar.effectsAudio.CrashSound();
             if (photonView.isMine) {
                 Singleton<NearColliders>.ins.Crash();
-                if (Singleton<MnRoom>.ins.raceMode == 0) {
+                if (Singleton<MnRoom>.ins.raceMode == Mode.Single) {
                     Singleton<MnDebug>.ins.Log("Destroy");
                     SingletonP<MnClient>.ins.ClientCrash();
                 }

@@ -40,7 +40,7 @@ public class TrafficCar : MonoBehaviour {
 	}
 
     private void RandomLight() {
-        if (Singleton<MnRoom>.ins.raceMode != 0) {
+        if (Singleton<MnRoom>.ins.raceMode != Mode.Single) {
             lightGroup[0].SetActive(true);
             int lightPass = Random.Range(0, 6);
             if (lightPass==1) {

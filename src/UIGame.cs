@@ -17,7 +17,7 @@ public class UIGame : Singleton<UIGame> {
 
 	void Start () {
 		if ( Singleton<MnPlayer>.ins.playerSave.nos <= 0 ) nosMeter.gameObject.SetActive(false);
-		if ( Singleton<MnRoom>.ins.raceMode == 0 ) distance.gameObject.SetActive(false);
+		if ( Singleton<MnRoom>.ins.raceMode == Mode.Single ) distance.gameObject.SetActive(false);
 	}
 	
 	void Update () {
