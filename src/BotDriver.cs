@@ -20,7 +20,7 @@ public class BotDriver : MonoBehaviour {
             return;
 		}
 
-        GameObject g = (GameObject)Instantiate(guide.gameObject);
+        GameObject g = Instantiate(guide.gameObject);
         guide = g.GetComponent<TrafficGuide>();
 
         guide.botCar = transform;

@@ -23,12 +23,12 @@ public class BuilderExhaust : MonoBehaviour {
     }
 
     public void Build(AssetMainM asset) {
-        GameObject a = (asset.gameObject as GameObject);
+        GameObject a = asset.gameObject;
         a.SetActive (false);
 
         for (int i = 0; i < points.Length; i++) {
             Destroy (objs[i]);
-            objs[i] = (GameObject)Instantiate (a);
+            objs[i] = Instantiate (a);
             objs[i].transform.SetParent (points[i].transform);
             objs[i].transform.Reset ();
 

@@ -15,6 +15,6 @@ public static class DeepCopy
 			return default(T);
 		}
 		
-		return (T)StSerializer.DeserializeObj(StSerializer.SerializeObj((object)source));
+		return (T)StSerializer.DeserializeObj(StSerializer.SerializeObj(source));
 	}
 }

@@ -5,7 +5,7 @@ public class EffectsAudio : MonoBehaviour {
     private AudioSources audioSources;
 
     private void Awake() {
-        GameObject g = (GameObject)Instantiate (Singleton<MnAssets>.ins.audioSources);
+        GameObject g = Instantiate (Singleton<MnAssets>.ins.audioSources);
         g.transform.SetParent (transform);
         g.transform.Reset ();
 

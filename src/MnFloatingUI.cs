@@ -8,7 +8,7 @@ public class MnFloatingUI : Singleton<MnFloatingUI>
 	
 	public FloatingUI SpawnNew(Transform target)
 	{
-		GameObject temp = (GameObject)Instantiate(prefab);
+		GameObject temp = Instantiate(prefab);
 		
 		FloatingUI floatingUI = temp.GetComponent<FloatingUI>();
 		

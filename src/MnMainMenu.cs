@@ -197,7 +197,7 @@ public class MnMainMenu : Singleton<MnMainMenu>
 	{
 		if(SA_Singleton<UM_GameServiceManager>.instance.ConnectionSate == UM_ConnectionState.CONNECTED)
 		{
-			int newScore = Mathf.CeilToInt((float)SA_Singleton<UM_GameServiceManager>.Instance.GetCurrentPlayerScore("leaderboardWorldScore"));
+			int newScore = Mathf.CeilToInt(SA_Singleton<UM_GameServiceManager>.Instance.GetCurrentPlayerScore("leaderboardWorldScore"));
 			
 			//Live score
 			if(Singleton<MnPlayer>.ins.playerSave.tScore < newScore)

@@ -134,7 +134,7 @@ public class MnRace : Singleton<MnRace>
 		Singleton<MnMainCam>.ins.SetTarget(baseMotor.transform);
 		Singleton<MnMainCam>.ins.points[1] = baseMotor.GetComponentInChildren<EffectsBody>().innerCam;
 		
-		GameObject missColliders = (GameObject)Instantiate(Singleton<MnAssets>.ins.missColliders);
+		GameObject missColliders = Instantiate(Singleton<MnAssets>.ins.missColliders);
 		missColliders.transform.parent = baseMotor.transform;
 		missColliders.transform.Reset();
 		

@@ -126,7 +126,7 @@ public class MnRoom : Singleton<MnRoom>
 		builderData.rider = byte.MaxValue;
 		Singleton<MnRace>.ins.BuildCar(1, builderData);
 
-		GameObject driver = (GameObject)Instantiate(Singleton<MnAssets>.ins.botDriver);
+		GameObject driver = Instantiate(Singleton<MnAssets>.ins.botDriver);
 		driver.transform.parent = botCar.transform;
 		driver.transform.Reset();
 

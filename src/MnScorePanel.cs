@@ -135,7 +135,7 @@ public class MnScorePanel : Singleton<MnScorePanel> {
 	public void AgainButton () {
 		if ( Singleton<MnRoom>.ins.raceMode == Mode.Single ) {
 			panel.SetActive(false);
-			GameObject room = (GameObject)Instantiate (roomSelectionRoot);
+			GameObject room = Instantiate (roomSelectionRoot);
 			room.SetActive (true);
 			Singleton<RoomSelection>.ins.rooms.SetActive (false);
 			Singleton<RoomSelection>.ins.backButton.gameObject.SetActive(false);
@@ -143,7 +143,7 @@ public class MnScorePanel : Singleton<MnScorePanel> {
 		} else {
 			if ( Singleton<MnRoom>.ins.TryEnterRoom () ) {
 				panel.SetActive(false);
-				GameObject room = (GameObject)Instantiate (roomSelectionRoot);
+				GameObject room = Instantiate (roomSelectionRoot);
 				room.SetActive (true);
 				Singleton<RoomSelection>.ins.SetWaitingScreen ();
 				

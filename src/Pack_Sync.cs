@@ -9,10 +9,7 @@ public class BasePack
     /// Header fields are single bytes, so IDs range from 0 to 255.
     /// </summary>
     public byte subID;
-    /// <summary>
-    /// (byte)0f is simply zero.
-    /// </summary>
-    public byte senderOrder = (byte)0f;
+    public byte senderOrder = 0;
 
     /// <summary>
     /// A plain BasePack reports Function, so it serializes as a header only.

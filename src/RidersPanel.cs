@@ -14,7 +14,7 @@ public class RidersPanel : Singleton<RidersPanel> {
     private void SetRiders() {
         RiderButton riderButton;
         foreach (AssetRider asset in Singleton<MnAssets>.ins.dbRiders.assets) {
-            riderButton = ((GameObject)Instantiate (buttonBase.gameObject)).GetComponent<RiderButton> ();
+            riderButton = Instantiate (buttonBase.gameObject).GetComponent<RiderButton> ();
 
             riderButton.id = asset.id;
 
