@@ -15,21 +15,15 @@ public class DB1 : ScriptableObject
     /// </summary>
     public AssetMain GetByID(byte type1, byte id)
     {
-        var db = db0.Get(type1);
-        var ob = db.GetByID(id);
-        return ob;
+        return db0.Get(type1).GetByID(id);
     }
     public AssetMain GetByIndex(byte type1, byte index)
     {
-        var db = db0.Get(type1);
-        var ob = db.GetByIndex(index);
-        return ob;
+        return db0.Get(type1).GetByIndex(index);
     }
     public AssetMain GetByOrder(byte type1, int value)
     {
-        var db = db0.Get(type1);
-        var ob = db.GetByOrder(value);
-        return ob;
+        return db0.Get(type1).GetByOrder(value);
     }
     #endregion
 }

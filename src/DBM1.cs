@@ -15,21 +15,15 @@ public class DBM1 : ScriptableObject
     /// </summary>
     public AssetMainM GetByID(byte type1, byte id)
     {
-        var db = db0.Get(type1);
-        var ob = db.GetByID(id);
-        return ob;
+        return db0.Get(type1).GetByID(id);
     }
     public AssetMainM GetByIndex(byte type1, byte index)
     {
-        var db = db0.Get(type1);
-        var ob = db.GetByIndex(index);
-        return ob;
+        return db0.Get(type1).GetByIndex(index);
     }
     public AssetMainM GetByOrder(byte type1, int value)
     {
-        var db = db0.Get(type1);
-        var ob = db.GetByOrder(value);
-        return ob;
+        return db0.Get(type1).GetByOrder(value);
     }
     #endregion
 }

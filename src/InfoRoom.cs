@@ -39,14 +39,12 @@ public class InfoRoom : MonoBehaviour
 	public void JoinRoom()
 	{
 		// Priced rooms are online (Mode.Multi). SingleRoom passes Mode.Single.
-		byte mode = Mode.Multi;
-		Singleton<MnRoom>.ins.SetupRoom(roomID, premiumLevel, price, mode, roomSprite.sprite2D);
+		Singleton<MnRoom>.ins.SetupRoom(roomID, premiumLevel, price, Mode.Multi, roomSprite.sprite2D);
 		if(Singleton<MnRoom>.ins.TryEnterRoom()) Singleton<RoomSelection>.ins.SetWaitingScreen();
 	}
 	public void SingleRoom()
 	{
-		byte mode = Mode.Single;
-		Singleton<MnRoom>.ins.SetupRoom(roomID, premiumLevel, price, mode, roomSprite.sprite2D);
+		Singleton<MnRoom>.ins.SetupRoom(roomID, premiumLevel, price, Mode.Single, roomSprite.sprite2D);
 		Singleton<MnRoom>.ins.TryEnterRoom();
 		Singleton<RoomSelection>.ins.rooms.SetActive(false);
 		Singleton<RoomSelection>.ins.backButton.gameObject.SetActive(false);

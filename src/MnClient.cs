@@ -105,9 +105,7 @@ public class MnClient : SingletonP<MnClient>
 	//--------------------------------------------------
 	public void AvatarBuilder()
 	{
-		AssetSave assetSave = Singleton<MnAssets>.ins.assetSave;
-		BuilderData buildData;
-		buildData = new BuilderData(assetSave);
+		BuilderData buildData = new BuilderData(Singleton<MnAssets>.ins.assetSave);
 		photonView.RPC("AvatarBuilder", PhotonTargets.AllBuffered, myIndex, StSerializer.SerializeObj(buildData));
 	}
 	//--------------------------------------------------

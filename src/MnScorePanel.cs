@@ -75,43 +75,34 @@ public class MnScorePanel : Singleton<MnScorePanel> {
 		Clear ();
 		coinsAudio.Play();
 		Singleton<MnUltimate>.ins.LoadAd();
-		float timer = 0, timer1 = 0;
+		float timer = 0;
 		while ( timer < 1 ) {
 			timer += Time.unscaledDeltaTime;
-			timer1 = timer/1;
-			distance.text = (Mathf.Lerp (0, Singleton<MnRace>.ins.totalDistance, timer1)).ToString ("F2") + " KM";
+			distance.text = (Mathf.Lerp (0, Singleton<MnRace>.ins.totalDistance, timer)).ToString ("F2") + " KM";
 			yield return new WaitForEndOfFrame ();
 		}
 		timer = 0;
-		timer1 = 0;
 		while ( timer < 1 ) {
 			timer += Time.unscaledDeltaTime;
-			timer1 = timer/1;
-			topSpeed.text = (Mathf.Lerp (0, Singleton<MnRace>.ins.topSpeed, timer1)).ToString ("F1") + " KM/H";
+			topSpeed.text = (Mathf.Lerp (0, Singleton<MnRace>.ins.topSpeed, timer)).ToString ("F1") + " KM/H";
 			yield return new WaitForEndOfFrame ();
 		}
 		timer = 0;
-		timer1 = 0;
 		while ( timer < 1 ) {
 			timer += Time.unscaledDeltaTime;
-			timer1 = timer/1;
-			nearMiss.text = (Mathf.Lerp (0, Singleton<MnRace>.ins.nearMiss, timer1)).ToString ("F0");
+			nearMiss.text = (Mathf.Lerp (0, Singleton<MnRace>.ins.nearMiss, timer)).ToString ("F0");
 			yield return new WaitForEndOfFrame ();
 		}
 		timer = 0;
-		timer1 = 0;
 		while ( timer < 1 ) {
 			timer += Time.unscaledDeltaTime;
-			timer1 = timer/1;
-			score.text = (Mathf.Lerp (0, Singleton<MnRace>.ins.score, timer1)).ToString ("F0");
+			score.text = (Mathf.Lerp (0, Singleton<MnRace>.ins.score, timer)).ToString ("F0");
 			yield return new WaitForEndOfFrame ();
 		}
 		timer = 0;
-		timer1 = 0;
 		while ( timer < 1 ) {
 			timer += Time.unscaledDeltaTime;
-			timer1 = timer/1;
-			totalReward.text = "$ " + (Mathf.Lerp (0, Singleton<MnRace>.ins.totalReward, timer1)).ToString ("F0");
+			totalReward.text = "$ " + (Mathf.Lerp (0, Singleton<MnRace>.ins.totalReward, timer)).ToString ("F0");
 			yield return new WaitForEndOfFrame ();
 		}
 		coinsAudio.Stop();
