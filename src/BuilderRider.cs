@@ -7,9 +7,9 @@ public class BuilderRider : MonoBehaviour {
     }
 
     public void BuildRider(AssetMainM asset) {
-        AssetRider asset1 = asset as AssetRider;
+        AssetRider assetRider = asset as AssetRider;
         SkinnedMeshRenderer curRider = GetComponent<SkinnedMeshRenderer> ();
 
-        curRider.material = asset1.mat;
+        curRider.material = assetRider.mat;
     }
 }

@@ -24,10 +24,10 @@ public class LerpTransform : Photon.MonoBehaviour
         if (stream.isWriting)
         {
             Vector3 pos = transform.localPosition;
-            Quaternion pot = transform.localRotation;
+            Quaternion rot = transform.localRotation;
             // Write order (position, then rotation) must match the read order below.
             stream.Serialize(ref pos);
-            stream.Serialize(ref pot);
+            stream.Serialize(ref rot);
         }
         else
         {

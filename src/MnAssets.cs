@@ -60,14 +60,14 @@ public class MnAssets : Singleton<MnAssets>
 	//-------------------------------------------------- 
 	public byte SelectMap()
 	{
-		int rad  = UnityEngine.Random.Range(0,100);
-		byte buf = mapMin;
+		int roll = UnityEngine.Random.Range(0,100);
+		byte index = mapMin;
 		for(byte i=0; i<5; i++)
 		{
-			buf = (byte)UnityEngine.Random.Range(mapMin ,levels.Length);
-			if(rad < levels[buf])
+			index = (byte)UnityEngine.Random.Range(mapMin ,levels.Length);
+			if(roll < levels[index])
 			{
-				return buf;
+				return index;
 			}
 		}
 		return mapMin;
