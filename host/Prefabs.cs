@@ -1,4 +1,4 @@
-// Host assets: the prefabs and catalogues of DESIGN section 4, built once and kept out of every scene.
+// Host assets: the prefabs and catalogues, built once and kept out of every scene.
 using UnityEngine;
 using static Game;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The jobs of DESIGN section 5, each played from a fresh start as a player does.
+// The jobs, each played from a fresh start as a player does.
 public class JobTests : IDisposable
 {
 	int errors;
@@ -60,8 +60,8 @@ public class JobTests : IDisposable
 
 	static void Crash() { Until("TimerLabel: GO!"); Play("axis Vertical 1"); Until("ScorePanel/Panel/Distance", 120); Play("wait 6"); }
 
-	[Fact] // 1: splash, init, loading screen, main menu with money, name and membership.
-	public void Job01Start()
+	[Fact] // Splash, init, loading screen, main menu with money, name and membership.
+	public void SplashToMainMenu()
 	{
 		Start(menu: false);
 		Assert.Equal("0_Splash", Application.loadedLevelName);
@@ -74,8 +74,8 @@ public class JobTests : IDisposable
 		Assert.Same(Singleton<MnAssets>.ins.memberIcons[0], Singleton<MnMainMenu>.ins.memberSprite.sprite2D);
 	}
 
-	[Fact] // 2: premium expiry, daily free races, the offer timer.
-	public void Job02MainMenuRules()
+	[Fact] // Premium expiry, daily free races, the offer timer.
+	public void MainMenuRules()
 	{
 		Start(new PlayerSave { premium = 1, pTime = Hours(-72) });
 		Assert.Equal(0, Save.premium);
@@ -91,8 +91,8 @@ public class JobTests : IDisposable
 		Assert.False(Shown("PopupText") || Shown("OfferTimer"));
 	}
 
-	[Fact] // 3: Facebook login (name, picture), auto-login on the next start, logout.
-	public void Job03Facebook()
+	[Fact] // Facebook login (name, picture), auto-login on the next start, logout.
+	public void FacebookLogin()
 	{
 		Start();
 		Play("click FacebookButton", "wait 1");
@@ -112,8 +112,8 @@ public class JobTests : IDisposable
 		Assert.Contains(Commands.Active(), g => g.name == "FacebookButton");
 	}
 
-	[Fact] // 4: game services login, score submitted and shown, leaderboard.
-	public void Job04GameServices()
+	[Fact] // Game services login, score submitted and shown, leaderboard.
+	public void GameServicesLogin()
 	{
 		Start(new PlayerSave { tScore = 120 });
 		Assert.False(Shown("RankLabel"));
@@ -125,8 +125,8 @@ public class JobTests : IDisposable
 		Assert.Contains("1. Games Player 120", Out("click LeaderboardButton"));
 	}
 
-	[Fact] // 5: premium bought with money, refused without enough.
-	public void Job05Premium()
+	[Fact] // Premium bought with money, refused without enough.
+	public void PremiumBought()
 	{
 		Start(new PlayerSave { money = 5000 });
 		Play("click PremiumButton");
@@ -146,8 +146,8 @@ public class JobTests : IDisposable
 		Assert.Equal(3000, Saved.money);
 	}
 
-	[Fact] // 6: shop purchase and restore, billing unpaid.
-	public void Job06Shop()
+	[Fact] // Shop purchase and restore, billing unpaid.
+	public void ShopUnpaid()
 	{
 		Start();
 		Play("click ShopButton", "click BuyCoins");
@@ -161,8 +161,8 @@ public class JobTests : IDisposable
 		Assert.Contains(Commands.Active(), g => g.name == "OfferTimer");
 	}
 
-	[Fact] // 7: rewarded video adds money in the main menu and the garage.
-	public void Job07RewardedVideo()
+	[Fact] // Rewarded video adds money in the main menu and the garage.
+	public void RewardedVideo()
 	{
 		Start();
 		Play("click WatchVideoButton");
@@ -175,8 +175,8 @@ public class JobTests : IDisposable
 		Assert.Equal(2000, Saved.money);
 	}
 
-	[Fact] // 8: garage: bikes and powers, buy refused and bought, select; rider; NOS.
-	public void Job08Garage()
+	[Fact] // Garage: bikes and powers, buy refused and bought, select; rider; NOS.
+	public void GarageBuysAndSelects()
 	{
 		Start(new PlayerSave { money = 1500 });
 		Play("click GarageButton");
@@ -208,8 +208,8 @@ public class JobTests : IDisposable
 		Assert.Equal(1, Assets.lastBody);
 	}
 
-	[Fact] // 9: room fee and reward, free entry for premium, cancel waiting.
-	public void Job09RoomSelection()
+	[Fact] // Room fee and reward, free entry for premium, cancel waiting.
+	public void RoomFeesAndWaiting()
 	{
 		Start(new PlayerSave { money = 1000, premium = 1, pTime = Hours(240), dailyT = Hours(10), fRace = 5 });
 		ToRooms();
@@ -230,8 +230,8 @@ public class JobTests : IDisposable
 		Assert.Equal(4, Application.loadedLevel);
 	}
 
-	[Fact] // 10: single race: countdown, driving, traffic, near misses, effects, crash, score, buttons.
-	public void Job10SingleRace()
+	[Fact] // Single race: countdown, driving, traffic, near misses, effects, crash, score, buttons.
+	public void SingleRace()
 	{
 		Start(new PlayerSave { nos = 1 });
 		ToRooms();
@@ -281,8 +281,8 @@ public class JobTests : IDisposable
 		Until("MainMenu/MoneyLabel: $" + Saved.money);
 	}
 
-	[Fact] // 11: online room with nobody: a bot race after waitTime, the gap decides.
-	public void Job11BotRace()
+	[Fact] // Online room with nobody: a bot race after waitTime, the gap decides.
+	public void BotRace()
 	{
 		Start(new PlayerSave { money = 1000 });
 		ToRooms();
@@ -303,8 +303,8 @@ public class JobTests : IDisposable
 		Assert.Equal(500 + Race.totalReward, Saved.money);
 	}
 
-	[Fact] // 12: settings: music, effects, Facebook, camera, control, layout, language, quality, reset.
-	public void Job12Settings()
+	[Fact] // Settings: music, effects, Facebook, camera, control, layout, language, quality, reset.
+	public void SettingsApplyAndReset()
 	{
 		Start(new PlayerSave { money = 5000 }, true, new AssetSave { lastBody = 1, bodies = new[] { false, true } });
 		Play("click SettingsButton", "click MusicToggle", "click EffectsToggle", "click FacebookToggle", "wait 0.5");
@@ -330,8 +330,8 @@ public class JobTests : IDisposable
 		Assert.Contains(Commands.Active(), g => g.name == "BuyButton");
 	}
 
-	[Fact] // 13: PlayerSave, AssetSave and PlayerPrefs survive a restart.
-	public void Job13SavesSurvive()
+	[Fact] // PlayerSave, AssetSave and PlayerPrefs survive a restart.
+	public void SavesSurvive()
 	{
 		Start(new PlayerSave { money = 5000 });
 		Play("click SettingsButton", "pick CamList 1", "pick LanguageList Türkçe", "click CloseSettings", "click GarageButton");
